@@ -389,8 +389,7 @@ namespace SecAdmin
             }
             catch (Exception e)
             {
-                string outMessage = "打印执法文书，请安装微软完整版Office2010、2013、2016或更高版本！\r\n注意事项：（1）绝对不要安装金山WPS！否则只有重装操作系统才能修复！\r\n（2）也不要安装网上的精简版或Ghost版Office，这都是“阉割”后的版本，缺少系统运行必要组件。\r\n（3）安装微软原版Office2010、2013、2016或更高版本的过程中，请选择自定义安装。其中“Word”、“Excel”两个组件必须安装，并且确保“Office工具”组件被设为“从本机运行全部程序”，其他组件取默认设置即可。\r\n（4）安装完重新启动电脑即可生效。\r\n";
-                MessageBox.Show(outMessage + "其他信息：" + e.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowOfficeNotice(e);
             }
             finally
             {
@@ -398,6 +397,78 @@ namespace SecAdmin
                 app.Workbooks.Close();
                 app.Quit();
             }
+        }
+
+        /// <summary>
+        /// 打印或另存为Word格式文档
+        /// </summary>
+        /// <param name="strTemplateName">文书模板</param>
+        /// <param name="strDestFile">另存文件，为空时打印</param>
+        /// <param name="strData">Word文档中(标签,内容)数据数组</param>
+        /// <param name="strPages">打印页数</param>
+        private static void PrintWord(string strTemplateName, string strDestFile, string[] strData, string strPages)
+        {
+            // Templates are looked up as in PrintExcel. A missing template returns before Word is
+            // started.
+            string strAppTemplate = Application.StartupPath + "\\模板\\" + strTemplateName;
+            if (System.IO.File.Exists(strAppTemplate) == false)
+            {
+                MessageBox.Show("文书模板未找到。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            // As in PrintExcel, a failure to start Word reaches the caller; once it exists, finally
+            // always closes the documents unsaved and quits.
+            Word.Application app = new Word.Application();
+            try
+            {
+                app.Visible = false;
+                app.DisplayAlerts = Word.WdAlertLevel.wdAlertsNone;
+                Word.Document doc = app.Documents.Open(strAppTemplate);
+
+                // Each non-null entry is "bookmark^content", and the content becomes the text of the
+                // bookmark of that name.
+                foreach (string strEntry in strData)
+                {
+                    if (strEntry != null)
+                    {
+                        string[] thisData = strEntry.Split(new char[] { '^' });
+                        doc.Bookmarks[thisData[0]].Range.Text = thisData[1];
+                    }
+                }
+
+                // An empty destination means print. Otherwise the filled document is saved there, and
+                // the template itself is only read.
+                if (strDestFile == "")
+                {
+                    // An empty setting leaves Word's current printer.
+                    if (SysConfigApp.Properties.Settings.Default.DefaultPrinter != "")
+                        app.ActivePrinter = SysConfigApp.Properties.Settings.Default.DefaultPrinter;
+
+                    // Pages such as "1" or "1-2"; empty prints the whole document.
+                    doc.PrintOut(Range: strPages == "" ? Word.WdPrintOutRange.wdPrintAllDocument : Word.WdPrintOutRange.wdPrintRangeOfPages, Pages: strPages == "" ? Type.Missing : strPages);
+                }
+                else
+                    doc.SaveAs(strDestFile);
+            }
+            catch (Exception e)
+            {
+                ShowOfficeNotice(e);
+            }
+            finally
+            {
+                app.Documents.Close(Word.WdSaveOptions.wdDoNotSaveChanges);
+                app.Quit();
+            }
+        }
+
+        /// <summary>
+        /// Office未能完成时的安装提示
+        /// </summary>
+        private static void ShowOfficeNotice(Exception e)
+        {
+            string outMessage = "打印执法文书，请安装微软完整版Office2010、2013、2016或更高版本！\r\n注意事项：（1）绝对不要安装金山WPS！否则只有重装操作系统才能修复！\r\n（2）也不要安装网上的精简版或Ghost版Office，这都是“阉割”后的版本，缺少系统运行必要组件。\r\n（3）安装微软原版Office2010、2013、2016或更高版本的过程中，请选择自定义安装。其中“Word”、“Excel”两个组件必须安装，并且确保“Office工具”组件被设为“从本机运行全部程序”，其他组件取默认设置即可。\r\n（4）安装完重新启动电脑即可生效。\r\n";
+            MessageBox.Show(outMessage + "其他信息：" + e.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         #region
