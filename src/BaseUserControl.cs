@@ -195,9 +195,9 @@ namespace SecAdmin
         public static void SaveAsWord(string strTemplateName, string[] strData)
         {
             // The file takes the template's name on the desktop and is written through the
-            // four-argument PrintWord.
-            PrintWord(strTemplateName, Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + strTemplateName, strData, "");
-            MessageBox.Show("已导出到桌面！", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            // four-argument PrintWord, which returns false after reporting its own errors.
+            if (PrintWord(strTemplateName, Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + strTemplateName, strData, ""))
+                MessageBox.Show("已导出到桌面！", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -232,12 +232,12 @@ namespace SecAdmin
         public static void SaveAsExcel(string strTemplateName, string[] strData)
         {
             // The file takes the template's name on the desktop. PrintExcel reports its own errors
-            // and returns normally, so this message appears either way.
-            PrintExcel(strTemplateName, Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + strTemplateName, strData, "", "");
-            MessageBox.Show("已导出到桌面！", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            // and returns false, so this message appears only when the file was written.
+            if (PrintExcel(strTemplateName, Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\" + strTemplateName, strData, "", ""))
+                MessageBox.Show("已导出到桌面！", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
-        private static void PrintExcel(string strTemplateName, string strDestFile, string[] strData, string strFrom, string strTo)
+        private static bool PrintExcel(string strTemplateName, string strDestFile, string[] strData, string strFrom, string strTo)
         {
             // Templates are looked up in the 模板 folder beside the executable. A missing template
             // returns before Excel is started.
@@ -245,7 +245,7 @@ namespace SecAdmin
             if(System.IO.File.Exists(strAppTemplate) == false)
             {
                 System.Windows.Forms.MessageBox.Show("文书模板未找到。", "提示",System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                return;
+                return false;
             }
 
             // Created outside the try, so a failure to start Excel reaches the caller instead of
@@ -390,6 +390,7 @@ namespace SecAdmin
             catch (Exception e)
             {
                 ShowOfficeNotice(e);
+                return false;
             }
             finally
             {
@@ -397,6 +398,7 @@ namespace SecAdmin
                 app.Workbooks.Close();
                 app.Quit();
             }
+            return true;
         }
 
         /// <summary>
@@ -406,7 +408,7 @@ namespace SecAdmin
         /// <param name="strDestFile">另存文件，为空时打印</param>
         /// <param name="strData">Word文档中(标签,内容)数据数组</param>
         /// <param name="strPages">打印页数</param>
-        private static void PrintWord(string strTemplateName, string strDestFile, string[] strData, string strPages)
+        private static bool PrintWord(string strTemplateName, string strDestFile, string[] strData, string strPages)
         {
             // Templates are looked up as in PrintExcel. A missing template returns before Word is
             // started.
@@ -414,7 +416,7 @@ namespace SecAdmin
             if (System.IO.File.Exists(strAppTemplate) == false)
             {
                 MessageBox.Show("文书模板未找到。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
+                return false;
             }
 
             // As in PrintExcel, a failure to start Word reaches the caller; once it exists, finally
@@ -454,12 +456,14 @@ namespace SecAdmin
             catch (Exception e)
             {
                 ShowOfficeNotice(e);
+                return false;
             }
             finally
             {
                 app.Documents.Close(Word.WdSaveOptions.wdDoNotSaveChanges);
                 app.Quit();
             }
+            return true;
         }
 
         /// <summary>

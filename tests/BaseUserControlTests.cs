@@ -125,7 +125,7 @@ public class BaseUserControlTests : IDisposable
         })
         {
             var (shown, printed) = Run(job);
-            Assert.Equal("文书模板未找到。", shown.First());
+            Assert.Equal("文书模板未找到。", shown.Single());
             Assert.Equal("", printed);
         }
         Assert.Empty(Directory.GetFiles(desktop));
@@ -137,6 +137,8 @@ public class BaseUserControlTests : IDisposable
         var (shown, printed) = Run(() => BaseUserControl.PrintExcel("form.xls", new[] { "1^A" }));
         Assert.StartsWith("打印执法文书，请安装微软完整版Office", shown.Single());
         Assert.Equal("", printed);
+        Assert.StartsWith("打印执法文书，请安装微软完整版Office", Run(() => BaseUserControl.SaveAsExcel("form.xls", new[] { "1^A" })).shown.Single());
+        Assert.Empty(Directory.GetFiles(desktop));
     }
 
     [Fact]
