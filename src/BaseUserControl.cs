@@ -322,11 +322,11 @@ namespace SecAdmin
                                 // Example: a cell with Left 100 and Width 60 has its centre at
                                 // 130, so an image 40 wide is placed at x 110. The same applies
                                 // vertically with Top and Height.
-                                float fPhotoLeft = Convert.ToSingle(rg.Left) + Convert.ToSingle(rg.Width)/2;
-                                float fPhotoTop = Convert.ToSingle(rg.Top) + Convert.ToSingle(rg.Height)/2;
+                                float fCellCenterX = Convert.ToSingle(rg.Left) + Convert.ToSingle(rg.Width)/2;
+                                float fCellCenterY = Convert.ToSingle(rg.Top) + Convert.ToSingle(rg.Height)/2;
 
-                                float photoX = fPhotoLeft - Convert.ToSingle(arrPicture[2]) / 2;
-                                float photoY = fPhotoTop - Convert.ToSingle(arrPicture[3]) / 2;
+                                float photoX = fCellCenterX - Convert.ToSingle(arrPicture[2]) / 2;
+                                float photoY = fCellCenterY - Convert.ToSingle(arrPicture[3]) / 2;
 
                                 ws.Shapes.AddPicture(arrPicture[1], Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, photoX, photoY, Convert.ToSingle(arrPicture[2]), Convert.ToSingle(arrPicture[3]));
                             }
